@@ -1,0 +1,18 @@
+namespace Solredex.CC.Protocols
+{
+    /// <summary>
+    /// 在线状态
+    /// </summary>
+    public static class ActiveStates
+    {
+        /// <summary>
+        /// 在线
+        /// </summary>
+        public const int OnLine = 1;
+
+        /// <summary>
+        /// 隐身
+        /// </summary>
+        public const int Hidden = 2;
+    }
+}
