@@ -41,6 +41,7 @@ namespace UpdateServer
         private static void Answer(HttpListenerContext context, string prefix)
         {
             string path = context.Request.Url.AbsolutePath;
+            string file = Path.Combine(AppContext.BaseDirectory, "files", Path.GetFileName(path));
             Console.WriteLine(context.Request.Url);
             if (path == "/UpdateService")
             {
@@ -61,9 +62,9 @@ namespace UpdateServer
                     new XElement("ReleaseUri", prefix + "files/" + (string)release.Attribute("File")));
                 Write(context, "text/xml", Encoding.UTF8.GetBytes(model.ToString()));
             }
-            else if (path.StartsWith("/files/") && File.Exists(Path.Combine(AppContext.BaseDirectory, "files", Path.GetFileName(path))))
+            else if (path.StartsWith("/files/") && File.Exists(file))
             {
-                Write(context, "application/octet-stream", File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "files", Path.GetFileName(path))));
+                Write(context, "application/octet-stream", File.ReadAllBytes(file));
             }
             else if (path == "/Register" || path == "/Account/RetrievePassword")
             {
