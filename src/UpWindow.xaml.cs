@@ -14,10 +14,9 @@ namespace Solredex.CC
     public partial class UpWindow : Window
     {
         /// <summary>
-        /// Static, so a second Show call replaces the path that every open update window will pass
-        /// to the updater.
+        /// The release path that this window passes to the updater.
         /// </summary>
-        static string downloadfile;
+        string downloadfile;
         protected UpWindow()
         {
             InitializeComponent();
@@ -45,7 +44,7 @@ namespace Solredex.CC
             win.Msg1.Text = model.Name;
             win.Msg2.Text = "版本：  " + model.ReleaseVersion;
             win.Msg3.Text = "日期：  " + model.ReleaseDate;
-            downloadfile = model.ReleaseUri;
+            win.downloadfile = model.ReleaseUri;
             win.Show();
         }
 

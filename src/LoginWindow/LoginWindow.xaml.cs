@@ -187,7 +187,8 @@ namespace Solredex.CC.LoginWindow
                     LoginStatusShow(AccRecord.ActiveState);
                     this.ckBox_RememberPassWord.IsChecked = AccRecord.Isrp == 1 ? true : false;
                     // An empty stored password clears the box and the error lines. A stored one is
-                    // decoded as ASCII into the box, so non-ASCII bytes do not round-trip.
+                    // decoded as ASCII into the box, so non-ASCII bytes do not round-trip, and is
+                    // already encrypted, so Isbo is cleared.
                     if (AccRecord.Password.Length <= 0)
                     {
                         this.grid_accountMes.Visibility = Visibility.Collapsed;
@@ -199,6 +200,7 @@ namespace Solredex.CC.LoginWindow
                     else
                     {
                         this.passwordBox.Password = System.Text.Encoding.ASCII.GetString(AccRecord.Password);
+                        this.Isbo = false;
                     }
                 }
             }
@@ -285,8 +287,9 @@ namespace Solredex.CC.LoginWindow
             }
         }
         /// <summary>
-        /// Set once the PasswordBox gains focus. From then on the entered text is treated as typed
-        /// plain text that still needs encrypting at sign-in.
+        /// Set when the PasswordBox gains focus and cleared when a stored password is filled in.
+        /// While set, the entered text is treated as typed plain text that still needs encrypting
+        /// at sign-in.
         /// </summary>
         bool Isbo;
 
