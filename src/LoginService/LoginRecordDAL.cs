@@ -52,7 +52,7 @@ namespace Solredex.CC.LoginService
                             UserIdentity = reader[0] as string,
                             RealName = reader[1] as string,
                             Password = reader[2] as byte[] ?? new byte[0],
-                            Isrp = reader.GetInt32(3),
+                            IsRememberPassword = reader.GetInt32(3),
                             ActiveState = reader.GetInt32(4),
                             AvatorImage = reader[5] as byte[],
                             LogoImage = reader[6] as byte[],

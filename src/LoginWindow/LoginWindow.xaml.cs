@@ -128,7 +128,7 @@ namespace Solredex.CC.LoginWindow
             {
                 this.cbox_Account.SelectedIndex = 0;
                 this.LoginStatusShow(LoginRecordList[0].ActiveState);
-                this.ckBox_RememberPassWord.IsChecked = LoginRecordList[0].Isrp == 1 ? true : false;
+                this.ckBox_RememberPassWord.IsChecked = LoginRecordList[0].IsRememberPassword == 1 ? true : false;
                 this.cbox_Account.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
                 this.passwordBox.Visibility = Visibility.Visible;
                 this.txt_passwordBox.Visibility = Visibility.Collapsed;
@@ -185,10 +185,10 @@ namespace Solredex.CC.LoginWindow
                 if (AccRecord != null)
                 {
                     LoginStatusShow(AccRecord.ActiveState);
-                    this.ckBox_RememberPassWord.IsChecked = AccRecord.Isrp == 1 ? true : false;
+                    this.ckBox_RememberPassWord.IsChecked = AccRecord.IsRememberPassword == 1 ? true : false;
                     // An empty stored password clears the box and the error lines. A stored one is
                     // decoded as ASCII into the box, so non-ASCII bytes do not round-trip, and is
-                    // already encrypted, so Isbo is cleared.
+                    // already encrypted, so isPasswordTyped is cleared.
                     if (AccRecord.Password.Length <= 0)
                     {
                         this.grid_accountMes.Visibility = Visibility.Collapsed;
@@ -200,7 +200,7 @@ namespace Solredex.CC.LoginWindow
                     else
                     {
                         this.passwordBox.Password = System.Text.Encoding.ASCII.GetString(AccRecord.Password);
-                        this.Isbo = false;
+                        this.isPasswordTyped = false;
                     }
                 }
             }
@@ -291,14 +291,14 @@ namespace Solredex.CC.LoginWindow
         /// While set, the entered text is treated as typed plain text that still needs encrypting
         /// at sign-in.
         /// </summary>
-        bool Isbo;
+        bool isPasswordTyped;
 
         private void passwordBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            // Focusing the box always wipes it, including a password filled in from a record. Isbo
-            // then marks the new entry for encryption.
+            // Focusing the box always wipes it, including a password filled in from a record.
+            // isPasswordTyped then marks the new entry for encryption.
             this.passwordBox.Password = "";
-            Isbo = true;
+            isPasswordTyped = true;
             this.grid_accountMes.Visibility = Visibility.Collapsed;
             this.grid_accountPas.Visibility = Visibility.Collapsed;
         }
@@ -404,7 +404,7 @@ namespace Solredex.CC.LoginWindow
             AppStaticData.CurrentUserInfo.UserIdentity = this.cbox_Account.Text.Trim();
             // Typed passwords are encrypted with the account. Passwords that were never refocused
             // are the stored record value and are passed on as they are.
-            if (Isbo)
+            if (isPasswordTyped)
             {
                 AppStaticData.CurrentUserInfo.Password = System.Text.Encoding.ASCII.GetBytes(Cryptography.Encrypt1(cbox_Account.Text.Trim(), passwordBox.Password.Trim()));
             }
@@ -414,7 +414,7 @@ namespace Solredex.CC.LoginWindow
             }
             // The remember flag is 1 only when the box is checked; unchecked or indeterminate
             // gives 0.
-            AppStaticData.CurrentUserInfo.Isrp = this.ckBox_RememberPassWord.IsChecked.GetValueOrDefault() && this.ckBox_RememberPassWord.IsChecked.HasValue ? 1 : 0;
+            AppStaticData.CurrentUserInfo.IsRememberPassword = this.ckBox_RememberPassWord.IsChecked.GetValueOrDefault() && this.ckBox_RememberPassWord.IsChecked.HasValue ? 1 : 0;
             AppStaticData.CurrentUserInfo.ActiveState = (int)(this.cbox_State.SelectedItem as LoginStatus).Loginstatus;
             // Setting DialogResult closes the window, so this only works when it was opened with
             // ShowDialog.

@@ -23,7 +23,7 @@ namespace Solredex.CC.MainModel
         /// <summary>
         /// 记住密码: 1 when remembered
         /// </summary>
-        public int Isrp { get; set; }
+        public int IsRememberPassword { get; set; }
 
         /// <summary>
         /// 在线状态, one of ActiveStates

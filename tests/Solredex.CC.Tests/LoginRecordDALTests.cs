@@ -52,7 +52,7 @@ namespace Solredex.CC.Tests
             AccountInfoModel alice = list.Find(m => m.UserIdentity == "alice01");
             Assert.Equal("Alice", alice.RealName);
             Assert.Equal(new byte[] { 65, 66 }, alice.Password);
-            Assert.Equal(1, alice.Isrp);
+            Assert.Equal(1, alice.IsRememberPassword);
             Assert.Equal(2, alice.ActiveState);
             Assert.Equal(new byte[] { 7 }, alice.AvatorImage);
             Assert.Equal(new byte[] { 7 }, alice.LogoImage);
