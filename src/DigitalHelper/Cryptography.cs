@@ -13,7 +13,7 @@ namespace Solredex.CC.DigitalHelper
         /// 密码加密: AES with a key and IV made from the account, as Base64 text. The same input
         /// gives the same output.
         /// </summary>
-        public static string Encrypt1(string account, string password)
+        public static string Encrypt(string account, string password)
         {
             byte[] accountBytes = Encoding.UTF8.GetBytes(account);
             using (Aes aes = Aes.Create())

@@ -406,7 +406,7 @@ namespace Solredex.CC.LoginWindow
             // are the stored record value and are passed on as they are.
             if (isPasswordTyped)
             {
-                AppStaticData.CurrentUserInfo.Password = System.Text.Encoding.ASCII.GetBytes(Cryptography.Encrypt1(cbox_Account.Text.Trim(), passwordBox.Password.Trim()));
+                AppStaticData.CurrentUserInfo.Password = System.Text.Encoding.ASCII.GetBytes(Cryptography.Encrypt(cbox_Account.Text.Trim(), passwordBox.Password.Trim()));
             }
             else
             {

@@ -10,15 +10,15 @@ namespace Solredex.CC.Tests
     public class CryptographyTests
     {
         [Fact]
-        public void Encrypt1IsStableAsciiKeyedByTheAccount()
+        public void EncryptIsStableAsciiKeyedByTheAccount()
         {
-            string encrypted = Cryptography.Encrypt1("alice01", "secret1");
+            string encrypted = Cryptography.Encrypt("alice01", "secret1");
 
             Assert.Equal(encrypted, Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(encrypted)));
             Assert.NotEqual("secret1", encrypted);
-            Assert.Equal(encrypted, Cryptography.Encrypt1("alice01", "secret1"));
-            Assert.NotEqual(encrypted, Cryptography.Encrypt1("alice02", "secret1"));
-            Assert.NotEqual(encrypted, Cryptography.Encrypt1("alice01", "secret2"));
+            Assert.Equal(encrypted, Cryptography.Encrypt("alice01", "secret1"));
+            Assert.NotEqual(encrypted, Cryptography.Encrypt("alice02", "secret1"));
+            Assert.NotEqual(encrypted, Cryptography.Encrypt("alice01", "secret2"));
         }
     }
 }
