@@ -84,17 +84,17 @@ namespace Solredex.CC.LoginWindow
                 // Any failure in this update check, whether registry or service, is swallowed so
                 // the sign-in window still opens. An update is offered only when
                 // Software\DALVELIN\CallingCards has a Version value.
-                RegistryKey regkey1 = Registry.LocalMachine.OpenSubKey("Software\\DALVELIN");
-                if (regkey1 != null)
+                RegistryKey companyKey = Registry.LocalMachine.OpenSubKey("Software\\DALVELIN");
+                if (companyKey != null)
                 {
-                    RegistryKey regkey2 = regkey1.OpenSubKey("CallingCards");
-                    if (regkey2 != null)
+                    RegistryKey productKey = companyKey.OpenSubKey("CallingCards");
+                    if (productKey != null)
                     {
-                        object o = regkey2.GetValue("Version");
-                        if (o != null)
+                        object version = productKey.GetValue("Version");
+                        if (version != null)
                         {
                             UpdateService update = new UpdateService();
-                            UpdateModel model = update.GetUpdate(o.ToString());
+                            UpdateModel model = update.GetUpdate(version.ToString());
                             if (model != null)
                                 UpWindow.Show(model);
                         }
@@ -128,7 +128,7 @@ namespace Solredex.CC.LoginWindow
             {
                 this.cbox_Account.SelectedIndex = 0;
                 this.LoginStatusShow(LoginRecordList[0].ActiveState);
-                this.ckBox_RememberPassWord.IsChecked = LoginRecordList[0].IsRememberPassword == 1 ? true : false;
+                this.ckBox_RememberPassWord.IsChecked = LoginRecordList[0].IsRememberPassword == 1;
                 this.cbox_Account.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
                 this.passwordBox.Visibility = Visibility.Visible;
                 this.txt_passwordBox.Visibility = Visibility.Collapsed;
@@ -185,7 +185,7 @@ namespace Solredex.CC.LoginWindow
                 if (AccRecord != null)
                 {
                     LoginStatusShow(AccRecord.ActiveState);
-                    this.ckBox_RememberPassWord.IsChecked = AccRecord.IsRememberPassword == 1 ? true : false;
+                    this.ckBox_RememberPassWord.IsChecked = AccRecord.IsRememberPassword == 1;
                     // An empty stored password clears the box and the error lines. A stored one is
                     // decoded as ASCII into the box, so non-ASCII bytes do not round-trip, and is
                     // already encrypted, so isPasswordTyped is cleared.
@@ -414,8 +414,8 @@ namespace Solredex.CC.LoginWindow
             }
             // The remember flag is 1 only when the box is checked; unchecked or indeterminate
             // gives 0.
-            AppStaticData.CurrentUserInfo.IsRememberPassword = this.ckBox_RememberPassWord.IsChecked.GetValueOrDefault() && this.ckBox_RememberPassWord.IsChecked.HasValue ? 1 : 0;
-            AppStaticData.CurrentUserInfo.ActiveState = (int)(this.cbox_State.SelectedItem as LoginStatus).Loginstatus;
+            AppStaticData.CurrentUserInfo.IsRememberPassword = this.ckBox_RememberPassWord.IsChecked.GetValueOrDefault() ? 1 : 0;
+            AppStaticData.CurrentUserInfo.ActiveState = (this.cbox_State.SelectedItem as LoginStatus).Loginstatus;
             // Setting DialogResult closes the window, so this only works when it was opened with
             // ShowDialog.
             this.DialogResult = true;
