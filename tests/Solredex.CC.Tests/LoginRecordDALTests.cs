@@ -27,7 +27,7 @@ namespace Solredex.CC.Tests
             this.Insert("bob0002", "Bob", null, 0, 1, null);
         }
 
-        private void Insert(string userIdentity, string realName, byte[] password, int isrp, int activeState, byte[] image)
+        private void Insert(string userIdentity, string realName, byte[] password, int isRememberPassword, int activeState, byte[] image)
         {
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + this.file))
             {
@@ -36,7 +36,7 @@ namespace Solredex.CC.Tests
                 command.Parameters.AddWithValue("$u", userIdentity);
                 command.Parameters.AddWithValue("$r", realName);
                 command.Parameters.AddWithValue("$p", (object)password ?? DBNull.Value);
-                command.Parameters.AddWithValue("$i", isrp);
+                command.Parameters.AddWithValue("$i", isRememberPassword);
                 command.Parameters.AddWithValue("$a", activeState);
                 command.Parameters.AddWithValue("$m", (object)image ?? DBNull.Value);
                 command.ExecuteNonQuery();
